@@ -37,9 +37,9 @@ public class UIBaraban : MonoBehaviour
 				return marksResult;
 		}
 
-		internal List<UIBarabanSprite> GetSpritesResult ()
+		internal UIBarabanSprite[] GetSpritesResult ()
 		{
-				return spriteList.GetRange (0, sprite_count);
+				return spriteList.GetRange (0, sprite_count).ToArray ();
 		}
 
 		private List<MarkInfo> marksResult = new List<MarkInfo> ();

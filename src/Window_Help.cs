@@ -1,0 +1,4 @@
+public class Window_Help : WindowBase
+{
+    public override EGameWindow GetWindowType() { return EGameWindow.wnd_help; }
+}
