@@ -36,6 +36,7 @@ public class SlotModel
 				High = 3
 		}
 		private ReplaceType currentReplace;
+		private EExtraMarkType currentReplaceMark;
 
 
 		public SlotModel (string configName)
@@ -67,6 +68,7 @@ public class SlotModel
 				}
 
 				currentReplace = ReplaceType.High;
+				currentReplaceMark = markType;
 		}
 
 
@@ -85,6 +87,7 @@ public class SlotModel
 				}
 
 				currentReplace = ReplaceType.Medium;
+				currentReplaceMark = markType;
 		}
 
 
@@ -103,6 +106,7 @@ public class SlotModel
 				}
 
 				currentReplace = ReplaceType.Low;
+				currentReplaceMark = markType;
 		}
 
 
@@ -111,26 +115,20 @@ public class SlotModel
 				switch (currentReplace) {
 
 				case ReplaceType.Low:
-						var markType = replace_info_low.Keys.GetEnumerator ();
-						markType.MoveNext ();
-						if (replace_info_low.ContainsKey (markType.Current)) {
-								replace_info_low [markType.Current].MakeReplace (barabans_info, true);
+						if (replace_info_low.ContainsKey (currentReplaceMark)) {
+								replace_info_low [currentReplaceMark].MakeReplace (barabans_info, true);
 						}
 						break;
 
 				case ReplaceType.Medium:
-						var markType1 = replace_info_medium.Keys.GetEnumerator ();
-						markType1.MoveNext ();
-						if (replace_info_medium.ContainsKey (markType1.Current)) {
-								replace_info_medium [markType1.Current].MakeReplace (barabans_info, true);
+						if (replace_info_medium.ContainsKey (currentReplaceMark)) {
+								replace_info_medium [currentReplaceMark].MakeReplace (barabans_info, true);
 						}
 						break;
 
 				case ReplaceType.High:
-						var markType2 = replace_info_high.Keys.GetEnumerator ();
-						markType2.MoveNext ();
-						if (replace_info_high.ContainsKey (markType2.Current)) {
-								replace_info_high [markType2.Current].MakeReplace (barabans_info, true);
+						if (replace_info_high.ContainsKey (currentReplaceMark)) {
+								replace_info_high [currentReplaceMark].MakeReplace (barabans_info, true);
 						}
 						break;
 				}
@@ -376,7 +374,7 @@ public class SpinResult
 												}
 										}
 										if (wildList.Count > 0) {
-												if (wonPerLine <= wildList [0].markInfo.rationInfo.GetRation (wildList.Count - 1)) {
+												if (wonPerLine <= bet * wildList [0].markInfo.rationInfo.GetRation (wildList.Count - 1)) {
 														leadMark = wildList [0].markInfo;
 														wonPerLine = bet * leadMark.rationInfo.GetRation (wildList.Count - 1);
 												} else {

@@ -34,7 +34,8 @@ public class Window_BonusByTimer : WindowBase
         if (param.Length > 3)
         {
             spriteName = (string)param[3];
-            backgound_shadow.gameObject.SetActive((bool)param[4]);
+            if (param.Length > 4)
+                backgound_shadow.gameObject.SetActive((bool)param[4]);
         }
 
         sprite.spriteName = spriteName;

@@ -46,9 +46,9 @@ static class Game
 	}
 
 	// Places marks by hand, rows 0..4 of each reel, in the spin result and on the reels' sprites.
-	public static SpinResult Place(params int[][] reels)
+	public static SpinResult Place(float bet, params int[][] reels)
 	{
-		SpinResult result = new SpinResult(Model, 1, 5);
+		SpinResult result = new SpinResult(Model, bet, 5);
 		for (int i = 0; i < reels.Length; i++)
 		{
 			List<MarkInfo> marks = reels[i].Select(id => Model.marks_info[id]).ToList();
@@ -61,7 +61,7 @@ static class Game
 	}
 
 	// Marks on line 1 (the middle row) only, empty spaces elsewhere.
-	public static SpinResult Middle(int a, int b, int c) => Place(new[] { 1, 1, a, 1, 1 }, new[] { 1, 1, b, 1, 1 }, new[] { 1, 1, c, 1, 1 });
+	public static SpinResult Middle(int a, int b, int c, float bet = 1) => Place(bet, new[] { 1, 1, a, 1, 1 }, new[] { 1, 1, b, 1, 1 }, new[] { 1, 1, c, 1, 1 });
 
 	public static Dictionary<int, MarkInfo[]> ResultTable =>
 		(Dictionary<int, MarkInfo[]>)typeof(SpinResult).GetField("result_table", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);

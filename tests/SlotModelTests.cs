@@ -66,6 +66,11 @@ public class SlotModelTests
 		Assert.Contains(won, new[] { 100f, 250f });
 		Assert.Equal(2f, delay);
 		Assert.NotNull(Game.Controller.barabans[1].GetSpriteById(2).GetComponent<TweenMarkShine>());
+
+		// three wilds at bet 2: the wild's own ration by the bet, as at bet 1, with no multiplier drawn
+		delay = 0;
+		Assert.Equal(400f, Game.Middle(2, 2, 2, 2).CalculateWonResult(ref delay));
+		Assert.Equal(0f, delay);
 	}
 
 	[Fact]
@@ -74,7 +79,7 @@ public class SlotModelTests
 		Game.Launch();
 		Game.Model.marks_info[8].subMarkInfo = Game.Model.marks_info[3];
 
-		SpinResult result = Game.Place(new[] { 3, 1, 3, 1, 3 }, new[] { 1, 8, 1, 8, 1 }, new[] { 1, 1, 1, 1, 1 });
+		SpinResult result = Game.Place(1, new[] { 3, 1, 3, 1, 3 }, new[] { 1, 8, 1, 8, 1 }, new[] { 1, 1, 1, 1, 1 });
 
 		Assert.Equal(1, result.CheckExtraMark()[EExtraMarkType.bonus]);
 		Assert.Equal(new Dictionary<EExtraMarkType, int> { { EExtraMarkType.bonus, 2 } }, result.CheckExtraMark(true));
@@ -99,6 +104,13 @@ public class SlotModelTests
 		model.changeExtraOriginal();
 
 		Assert.Equal(3, Bonuses());
+		Assert.Equal(original, model.barabans_info[0].strip);
+
+		// a level set for a mark that is not the first key is the one put back
+		model.replace_info_low.Add(EExtraMarkType.wild, new ReplaceInfo { replaces = { new[] { 0, 1, 2 } } });
+		model.changeExtraLow(EExtraMarkType.wild);
+		Assert.Equal(2, model.barabans_info[0].strip[1].Key);
+		model.changeExtraOriginal();
 		Assert.Equal(original, model.barabans_info[0].strip);
 	}
 }

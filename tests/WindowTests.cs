@@ -72,6 +72,11 @@ public class WindowTests
 
 		window = (Window_BonusByTimer)WindowManager.ShowWindow(EGameWindow.wnd_bonus_by_timer, new object[] { 100, "Bonus", "", "mark_bonus", false });
 		Assert.Equal(("mark_bonus", false), (window.sprite.spriteName, window.backgound_shadow.gameObject.activeSelf));
+		Host.Run(4f);
+
+		// a sprite and no shadow flag: the shadow stays as it is
+		window = (Window_BonusByTimer)WindowManager.ShowWindow(EGameWindow.wnd_bonus_by_timer, new object[] { 100, "Bonus", "", "mark_bonus" });
+		Assert.Equal(("mark_bonus", true), (window.sprite.spriteName, window.backgound_shadow.gameObject.activeSelf));
 	}
 
 	[Fact]
