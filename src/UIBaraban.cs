@@ -9,7 +9,7 @@ public class UIBaraban : MonoBehaviour
 {
 		public delegate void EventBaraban (UIBaraban baraban);
 
-		public static event EventBaraban OnBarababanStop;
+		public static event EventBaraban OnBarabanStop;
 
 		public ERotateDirection rotateDirection;
 	
@@ -295,8 +295,8 @@ public class UIBaraban : MonoBehaviour
 				case 4:
 						tweenPositionCounter = 0;
 						transform.localPosition = startPos;
-						if (OnBarababanStop != null) {
-								OnBarababanStop (this);
+						if (OnBarabanStop != null) {
+								OnBarabanStop (this);
 						}
 						break;
 				}

@@ -16,7 +16,7 @@ public class UIExtraAnimation : MonoBehaviour {
 
 	void Start()
 	{
-		UIBaraban.OnBarababanStop += OnBarababanStop;
+		UIBaraban.OnBarabanStop += OnBarabanStop;
 		UISlotController.OnSpinEvent += OnSpinEvent;
 		UISlotController.OnStopEvent += OnStopEvent;
 	}
@@ -86,7 +86,7 @@ public class UIExtraAnimation : MonoBehaviour {
 		}
 	}
 
-	private void OnBarababanStop(UIBaraban baraban)
+	private void OnBarabanStop(UIBaraban baraban)
 	{
 		if (canAnimate && baraban.id == (minBarabanId - 1))
 		{
@@ -162,7 +162,7 @@ public class UIExtraAnimation : MonoBehaviour {
 
     void OnDestroy()
 	{
-		UIBaraban.OnBarababanStop -= OnBarababanStop;
+		UIBaraban.OnBarabanStop -= OnBarabanStop;
 		UISlotController.OnSpinEvent -= OnSpinEvent;
 		UISlotController.OnStopEvent -= OnStopEvent;
 	}

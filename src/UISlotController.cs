@@ -33,7 +33,7 @@ public class UISlotController : MonoBehaviour
     void Awake()
     {
         instance = this;
-        UIBaraban.OnBarababanStop += OnBarababanStop;
+        UIBaraban.OnBarabanStop += OnBarabanStop;
     }
 
     void Start()
@@ -71,7 +71,7 @@ public class UISlotController : MonoBehaviour
         model.Stop(barabans);
     }
 
-    void OnBarababanStop(UIBaraban baraban)
+    void OnBarabanStop(UIBaraban baraban)
     {
         if (++stoppedCount < barabans.Length)
             return;
@@ -124,6 +124,6 @@ public class UISlotController : MonoBehaviour
 
     void OnDestroy()
     {
-        UIBaraban.OnBarababanStop -= OnBarababanStop;
+        UIBaraban.OnBarabanStop -= OnBarabanStop;
     }
 }

@@ -121,12 +121,12 @@ public class SlotScreenTests
 			if (reel.id == 0)
 				sound = SoundManager.longFx.clip.name;
 		};
-		UIBaraban.OnBarababanStop += onStop;
+		UIBaraban.OnBarabanStop += onStop;
 
 		Game.Send(Button(scene), "OnClick");
 		for (; stops.Count < 3 && time < 20; time += Host.dt)
 			Host.Step();
-		UIBaraban.OnBarababanStop -= onStop;
+		UIBaraban.OnBarabanStop -= onStop;
 
 		Assert.Equal("bonus_rotation", sound);
 		Assert.InRange(stops[1] - stops[0], 2.4f, 3f);
