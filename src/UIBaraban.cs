@@ -176,14 +176,14 @@ public class UIBaraban : MonoBehaviour
 		{
 				Vector3 delta = new Vector3 (0, last_pos - (float)pos, 0);
 				last_pos = (float)pos;
-				Vector3 pos_ = Vector3.zero;
+				Vector3 firstPosition = Vector3.zero;
 				for (int i = 0; i < spriteList.Count; i++) {
 						UIBarabanSprite sprite = spriteList [i];
 						if (i == 0) {
 								sprite.transform.localPosition += delta;
-								pos_ = sprite.transform.localPosition;
+								firstPosition = sprite.transform.localPosition;
 						} else {
-								sprite.transform.localPosition = pos_ + new Vector3 (0, -(visible_size.y / sprite_count) * i, 0);
+								sprite.transform.localPosition = firstPosition + new Vector3 (0, -(visible_size.y / sprite_count) * i, 0);
 						}
 
 						if (UIBarabanTools.CheckSpritePosition (sprite, this)) {

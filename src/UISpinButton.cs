@@ -25,7 +25,7 @@ public class UISpinButton : MonoBehaviour
 	private bool isPressed = false;
 	private TweenValueInt tweener = null;
 	private bool disClick = false;
-	private bool longPrass = false;
+	private bool longPressed = false;
 	private bool isOver = false;
 	public Light buttonLight;
 
@@ -74,7 +74,7 @@ public class UISpinButton : MonoBehaviour
 
 	void OnClick()
 	{
-		if (longPrass)
+		if (longPressed)
 			return;
 
 		if (isStopButton)
@@ -103,7 +103,7 @@ public class UISpinButton : MonoBehaviour
 	IEnumerator releaseDelay()
 	{
 		yield return new WaitForEndOfFrame();
-		longPrass = false;
+		longPressed = false;
 	}
 
 
@@ -119,7 +119,7 @@ public class UISpinButton : MonoBehaviour
 		if (duration >= 1f)
 		{
 			OnClick();
-			longPrass = true;
+			longPressed = true;
 
 			AutoMode = true;
 		}

@@ -19,7 +19,7 @@ public class Window_BonusByTimer : WindowBase
     public override void OnWindowShow()
     {
         base.OnWindowShow();
-        StartCoroutine(hideD());
+        StartCoroutine(hideDelayed());
     }
 
 
@@ -46,7 +46,7 @@ public class Window_BonusByTimer : WindowBase
         return true;
     }
 
-    IEnumerator hideD()
+    IEnumerator hideDelayed()
     {
         TweenValue.BeginUILabel(labelBonus.gameObject, labelBonus.transform, 1f, 0, bonusAmount, "{0:0}");
         yield return new WaitForSeconds(3f);

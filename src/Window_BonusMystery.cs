@@ -33,9 +33,9 @@ public class Window_BonusMystery : WindowBase
 
     IEnumerator animateTextures(float time)
     {
-        float AnimatedTime = 0;
+        float animatedTime = 0;
         AnimationCurve curve = AnimationCurve.Linear(0f, .5f, time, 0.05f);
-        for (int i = 0; AnimatedTime <= time; i++)
+        for (int i = 0; animatedTime <= time; i++)
         {
             World.EBonus bonusShow = (World.EBonus)(i % System.Enum.GetValues(typeof(World.EBonus)).Length);
             switch (bonusShow)
@@ -50,8 +50,8 @@ public class Window_BonusMystery : WindowBase
                     break;
             }
             SoundManager.PlayFX("wheel_click", true);
-            yield return new WaitForSeconds(curve.Evaluate(AnimatedTime));
-            AnimatedTime += curve.Evaluate(AnimatedTime);
+            yield return new WaitForSeconds(curve.Evaluate(animatedTime));
+            animatedTime += curve.Evaluate(animatedTime);
         }
 
         switch (bonus)

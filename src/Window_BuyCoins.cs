@@ -64,10 +64,10 @@ public class Window_BuyCoins : WindowBase
 			GameObject.Destroy(lines[i].gameObject);
 		}
 
-		Dictionary<string, Price> pricesR = World.priceManager.GetPriceByType(Price.EPriceType.coins);
+		Dictionary<string, Price> prices = World.priceManager.GetPriceByType(Price.EPriceType.coins);
 		int idPrice = 0;
 		
-		foreach (KeyValuePair<string, Price> price in pricesR)
+		foreach (KeyValuePair<string, Price> price in prices)
 		{
 			var line = GameObject.Instantiate(blankLine.gameObject) as GameObject;
 			line.SetActive(true);
@@ -78,7 +78,7 @@ public class Window_BuyCoins : WindowBase
 			line.name = "price_" + (20 - idPrice).ToString().PadLeft(2, '0');
 
 			BuyWindowLine curline = line.GetComponent<BuyWindowLine>();
-			curline.Init(price.Value, price.Key, pricesR.Count - 1 == idPrice);
+			curline.Init(price.Value, price.Key, prices.Count - 1 == idPrice);
 			idPrice++;
 		}
 
@@ -94,10 +94,10 @@ public class Window_BuyCoins : WindowBase
             GameObject.Destroy(lines[i].gameObject);
         }
 
-        Dictionary<string, Price> pricesR = World.priceManager.GetPriceByType(Price.EPriceType.coins);
+        Dictionary<string, Price> prices = World.priceManager.GetPriceByType(Price.EPriceType.coins);
         int idPrice = 0;
 
-        foreach (KeyValuePair<string, Price> price in pricesR)
+        foreach (KeyValuePair<string, Price> price in prices)
         {
             var line = GameObject.Instantiate(blankLine.gameObject) as GameObject;
             line.SetActive(true);
