@@ -85,8 +85,7 @@ public class TweenMarkShine : IgnoreTimeScale {
                 textureMask.SetPixels(clearPixels);
 
 
-                UIAtlas ITEMS_ATLAS = sprite.atlas;
-                Texture2D itemAtlasTexture = ITEMS_ATLAS.texture as Texture2D;
+                Texture2D itemAtlasTexture = sprite.atlas.texture as Texture2D;
                 Color[] pixels = itemAtlasTexture.GetPixels(data.x, (itemAtlasTexture.height - data.y - data.height), data.width, data.height);
 
                 textureMask.SetPixels(data.width, data.height, data.width, data.height, pixels);

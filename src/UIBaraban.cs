@@ -322,7 +322,7 @@ public class UIBaraban : MonoBehaviour
 		{
 				switch (rotateDirection) {
 				case ERotateDirection.Down:
-						return transform.TransformPoint (start_position - new Vector3 (0, ((float)visible_size.y / (float)sprite_count) * ((float)id + 1), 0));
+						return transform.TransformPoint (start_position - new Vector3 (0, (visible_size.y / sprite_count) * (id + 1), 0));
 				}
 				return Vector3.zero;
 		}
@@ -339,7 +339,7 @@ public class UIBaraban : MonoBehaviour
 		{
 				switch (rotateDirection) {
 				case ERotateDirection.Down:
-						return (start_position - new Vector3 (0, ((float)visible_size.y / (float)sprite_count) * ((float)id + 1), 0));
+						return (start_position - new Vector3 (0, (visible_size.y / sprite_count) * (id + 1), 0));
 				}
 				return Vector3.zero;
 		}

@@ -33,7 +33,7 @@ public class WindowBase : MonoBehaviour
 
         if (window != null)
         {
-            window.transform.localScale = new Vector3(0.01f, 0.01f, 1f);
+            window.localScale = new Vector3(0.01f, 0.01f, 1f);
         }
     }
 

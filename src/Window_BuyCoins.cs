@@ -24,7 +24,7 @@ public class Window_BuyCoins : WindowBase
 
 	void Start()
 	{
-		blankLine.transform.parent = transform;
+		blankLine.parent = transform;
 		blankLine.gameObject.SetActive(false);
 
 		Player.onPurchase += InitCosts;
@@ -49,8 +49,7 @@ public class Window_BuyCoins : WindowBase
 		BuyWindowLine[] lines = gridCosts.gameObject.GetComponentsInChildren<BuyWindowLine>(true);
 		for (int i = 0; i < lines.Length; i++)
 		{
-			BuyWindowLine line = lines[i].GetComponent<BuyWindowLine>();
-			line.AnimateBonus();
+			lines[i].AnimateBonus();
 		}
 	}
 
